@@ -1,0 +1,49 @@
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+
+using System;
+using System.IO;
+
+namespace PDFTool
+{
+    public class PDFExtractor
+    {
+        /// <summary>
+        /// Writes only page pageNumber of the source into outputPdfPath; iTextSharp numbers pages
+        /// from 1. An existing output file is replaced, since FileMode.Create truncates it.
+        /// </summary>
+        public void ExtractPage(string sourcePdfPath, string outputPdfPath, int pageNumber)
+        {
+            PdfReader reader = null;
+            Document sourceDocument = null;
+            PdfCopy pdfCopyProvider = null;
+            PdfImportedPage importedPage = null;
+
+            try
+            {
+
+                // Intialize a new PdfReader instance with the contents of the source Pdf file:
+                reader = new PdfReader(sourcePdfPath);
+
+                sourceDocument = new Document();
+
+                // Initialize an instance of the PdfCopyClass with the source 
+                // document and an output file stream:
+                pdfCopyProvider = new PdfCopy(sourceDocument, new System.IO.FileStream(outputPdfPath, FileMode.Create));
+
+                // The document must be open before any page can be added to the copy.
+                sourceDocument.Open();
+
+                // Add a copy of the requested page to the output file:
+                importedPage = pdfCopyProvider.GetImportedPage(reader, pageNumber);
+                pdfCopyProvider.AddPage(importedPage);
+                sourceDocument.Close();
+                reader.Close();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+    }
+}
