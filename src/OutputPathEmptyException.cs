@@ -7,7 +7,7 @@ namespace PDFTool
     /// </summary>
     class OutputPathEmptyException : Exception
     {
-        public OutputPathEmptyException() : base("Please specift output file.")
+        public OutputPathEmptyException() : base("Please specify output file.")
         {
 
         }
