@@ -28,8 +28,9 @@ namespace PDFTool
                 sourceDocument = new Document();
 
                 // Initialize an instance of the PdfCopyClass with the source 
-                // document and an output file stream:
-                pdfCopyProvider = new PdfCopy(sourceDocument, new System.IO.FileStream(outputPdfPath, FileMode.Create));
+                // document and an output file stream, which is released even when a call throws:
+                using var outputStream = new System.IO.FileStream(outputPdfPath, FileMode.Create);
+                pdfCopyProvider = new PdfCopy(sourceDocument, outputStream);
 
                 // The document must be open before any page can be added to the copy.
                 sourceDocument.Open();
@@ -42,6 +43,8 @@ namespace PDFTool
             }
             catch (Exception ex)
             {
+                if (reader != null)
+                    reader.Close();
                 throw ex;
             }
         }

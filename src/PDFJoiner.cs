@@ -32,9 +32,12 @@ namespace PDFTool
                 if (overwrite)
                     File.Delete(outputPath);
 
+            // Disposed when the call ends, so the output file is released even when closing the document
+            // throws because no page was added.
+            using var outputStream = new FileStream(outputPath, FileMode.Create);
             var writer = new PdfCopy(
                 doc,
-                new FileStream(outputPath, FileMode.Create));
+                outputStream);
 
             doc.Open();
 

@@ -26,7 +26,8 @@ namespace PDFTool.Tests
         {
             var path = Path.Combine(folder, name);
             var document = new Document();
-            PdfWriter.GetInstance(document, new FileStream(path, FileMode.Create));
+            using var stream = new FileStream(path, FileMode.Create);
+            PdfWriter.GetInstance(document, stream);
             document.Open();
             foreach (var text in pageTexts)
             {
@@ -81,6 +82,11 @@ namespace PDFTool.Tests
             new PDFJoiner().JoinManyPdfs(paths, output);
 
             AssertPages(output, "A1", "U1", "U2");
+
+            // With every input skipped the call fails, and the output file is released all the same.
+            var empty = Path.Combine(folder, "empty.pdf");
+            Assert.ThrowsAny<Exception>(() => new PDFJoiner().JoinManyPdfs(new List<string> { text, broken }, empty));
+            File.Open(empty, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
@@ -109,6 +115,10 @@ namespace PDFTool.Tests
             new PDFExtractor().ExtractPage(MakePdf("a.pdf", "A1", "A2", "A3"), output, 2);
 
             AssertPages(output, "A2");
+
+            // A page out of range fails, and the output file is released all the same.
+            Assert.ThrowsAny<Exception>(() => new PDFExtractor().ExtractPage(MakePdf("b.pdf", "B1"), output, 2));
+            File.Open(output, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
     }
 }
