@@ -15,30 +15,30 @@ namespace PDFTool
         public void ExtractPage(string sourcePdfPath, string outputPdfPath, int pageNumber)
         {
             PdfReader reader = null;
-            Document sourceDocument = null;
+            Document outputDocument = null;
             PdfCopy pdfCopyProvider = null;
             PdfImportedPage importedPage = null;
 
             try
             {
 
-                // Intialize a new PdfReader instance with the contents of the source Pdf file:
+                // Initialize a new PdfReader instance with the contents of the source Pdf file:
                 reader = new PdfReader(sourcePdfPath);
 
-                sourceDocument = new Document();
+                outputDocument = new Document();
 
-                // Initialize an instance of the PdfCopyClass with the source 
+                // Initialize an instance of the PdfCopy class with the output
                 // document and an output file stream, which is released even when a call throws:
                 using var outputStream = new System.IO.FileStream(outputPdfPath, FileMode.Create);
-                pdfCopyProvider = new PdfCopy(sourceDocument, outputStream);
+                pdfCopyProvider = new PdfCopy(outputDocument, outputStream);
 
                 // The document must be open before any page can be added to the copy.
-                sourceDocument.Open();
+                outputDocument.Open();
 
                 // Add a copy of the requested page to the output file:
                 importedPage = pdfCopyProvider.GetImportedPage(reader, pageNumber);
                 pdfCopyProvider.AddPage(importedPage);
-                sourceDocument.Close();
+                outputDocument.Close();
                 reader.Close();
             }
             catch (Exception ex)
