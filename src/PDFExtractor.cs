@@ -29,7 +29,7 @@ namespace PDFTool
 
                 // Initialize an instance of the PdfCopy class with the output
                 // document and an output file stream, which is released even when a call throws:
-                using var outputStream = new System.IO.FileStream(outputPdfPath, FileMode.Create);
+                using var outputStream = new FileStream(outputPdfPath, FileMode.Create);
                 pdfCopyProvider = new PdfCopy(outputDocument, outputStream);
 
                 // The document must be open before any page can be added to the copy.
