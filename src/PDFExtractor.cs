@@ -39,13 +39,15 @@ namespace PDFTool
                 importedPage = pdfCopyProvider.GetImportedPage(reader, pageNumber);
                 pdfCopyProvider.AddPage(importedPage);
                 outputDocument.Close();
-                reader.Close();
             }
             catch (Exception ex)
             {
+                throw ex;
+            }
+            finally
+            {
                 if (reader != null)
                     reader.Close();
-                throw ex;
             }
         }
     }
